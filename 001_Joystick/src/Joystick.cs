@@ -359,10 +359,10 @@ namespace Joystick
 			if (handler != null)
 			{
 				handler(this, new EventArgs());
-				// The reset here runs only when a handler is attached; it raises DirectionChanged
-				// twice more before mouse-up sets Center.
-				ResetJoystick();
 			}
+			// The knob is re-centred whether or not a handler is attached; the reset raises
+			// DirectionChanged twice more before mouse-up sets Center.
+			ResetJoystick();
 		}
 	}
 }

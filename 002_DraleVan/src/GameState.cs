@@ -21,7 +21,7 @@ internal sealed partial class GameState
   public UInt16 CurrentMapId;
   public UInt16 StartMapId;
   
-  public Dictionary<UInt16, LocationData> Locations;
+  public Dictionary<UInt16, Location> Locations;
   public Dictionary<UInt16, FixedItem> FixedItems;
   public Dictionary<UInt16, NonFixedItem> NonFixedItems;
   public Dictionary<UInt16, Door> Doors;

@@ -56,28 +56,28 @@ internal sealed class Hint
       case HintItemType.IsSpecialDone:
       {
         HintItemIsSpecialDone condition = (HintItemIsSpecialDone)GetHint();
-        Trigger trigger = inGameData.Npcs[condition.GetSpecialID()];
+        inGameData.Npcs.TryGetValue(condition.GetSpecialID(), out Trigger trigger);
         firstMet = trigger != null && trigger.Triggered == condition.GetSpecialDone();
         break;
       }
       case HintItemType.BeenAtLocation:
       {
         HintItemBeenAtLocation condition = (HintItemBeenAtLocation)GetHint();
-        LocationData location = inGameData.Locations[condition.GetLocationID()];
+        inGameData.Locations.TryGetValue(condition.GetLocationID(), out Location location);
         firstMet = location != null && location.BeenAt == condition.GetBeenAtLocation();
         break;
       }
       case HintItemType.IsItemAtLocation:
       {
         HintItemIsItemAtLocation condition = (HintItemIsItemAtLocation)GetHint();
-        NonFixedItem item = inGameData.NonFixedItems[condition.GetNonFixedItemID()];
+        inGameData.NonFixedItems.TryGetValue(condition.GetNonFixedItemID(), out NonFixedItem item);
         firstMet = item != null && item.GetLocation() == condition.GetLocationID();
         break;
       }
       case HintItemType.IsItemNotAtLocation:
       {
         HintItemIsItemNotAtLocation condition = (HintItemIsItemNotAtLocation)GetHint();
-        NonFixedItem item = inGameData.NonFixedItems[condition.GetNonFixedItemID()];
+        inGameData.NonFixedItems.TryGetValue(condition.GetNonFixedItemID(), out NonFixedItem item);
         firstMet = item != null && item.GetLocation() != condition.GetLocationID();
         break;
       }
@@ -101,28 +101,28 @@ internal sealed class Hint
         case HintItemType.IsSpecialDone:
         {
           HintItemIsSpecialDone condition = (HintItemIsSpecialDone)GetNextHint();
-          Trigger trigger = inGameData.Npcs[condition.GetSpecialID()];
+          inGameData.Npcs.TryGetValue(condition.GetSpecialID(), out Trigger trigger);
           secondMet = trigger != null && trigger.Triggered == condition.GetSpecialDone();
           break;
         }
         case HintItemType.BeenAtLocation:
         {
           HintItemBeenAtLocation condition = (HintItemBeenAtLocation)GetNextHint();
-          LocationData location = inGameData.Locations[condition.GetLocationID()];
+          inGameData.Locations.TryGetValue(condition.GetLocationID(), out Location location);
           secondMet = location != null && location.BeenAt == condition.GetBeenAtLocation();
           break;
         }
         case HintItemType.IsItemAtLocation:
         {
           HintItemIsItemAtLocation condition = (HintItemIsItemAtLocation)GetNextHint();
-          NonFixedItem item = inGameData.NonFixedItems[condition.GetNonFixedItemID()];
+          inGameData.NonFixedItems.TryGetValue(condition.GetNonFixedItemID(), out NonFixedItem item);
           secondMet = item != null && item.GetLocation() == condition.GetLocationID();
           break;
         }
         case HintItemType.IsItemNotAtLocation:
         {
           HintItemIsItemNotAtLocation condition = (HintItemIsItemNotAtLocation)GetNextHint();
-          NonFixedItem item = inGameData.NonFixedItems[condition.GetNonFixedItemID()];
+          inGameData.NonFixedItems.TryGetValue(condition.GetNonFixedItemID(), out NonFixedItem item);
           secondMet = item != null && item.GetLocation() != condition.GetLocationID();
           break;
         }

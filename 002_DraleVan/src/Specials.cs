@@ -18,6 +18,9 @@ internal sealed class AddFixedLocationSpecial : ISpecial
     ItemType = SpecialType.AddFixedLocation;
   }
 
+  public UInt16 GetItemId() { return ItemId; }
+  public UInt16 GetLocationId() { return LocationId; }
+
   public SpecialType GetItemType() { return ItemType; }
   /// <summary>
   /// The type tag can be overwritten. After that it may no longer match the class, and a cast

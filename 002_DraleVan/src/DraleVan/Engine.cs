@@ -334,7 +334,7 @@ namespace DraleVan
             byte[] SaveData = fileHelper.ResourceToByteArray(SaveDataResourceName);
             byte[] LocalData = fileHelper.ResourceToByteArray(LocalDataFileName);
             fileHelper = null;
-            GameDataLoader gameDataLoader = new GameDataLoader();
+            GameState gameDataLoader = new GameState();
 
             Boolean Success = gameDataLoader.CreateKeyMetadata(SaveData, LocalData, StringLookup.DecodeString(948923688), CreateWorkingData);
 
@@ -553,9 +553,8 @@ namespace DraleVan
         /// <param name="NewLocation">The Unique Location Identifier to change locations to.</param>
         public void ChangeLocation(UInt16 NewLocation)
         {
-            // The indexer is read before the null check, so the check only matters if this
-            // collection returns null for a missing key instead of throwing.
-            Location tempLocationChange = _gameData.Locations[NewLocation];
+            // A missing location gives null, which the check below reports.
+            _gameData.Locations.TryGetValue(NewLocation, out Location tempLocationChange);
             //Make sure there is no null location
             if (tempLocationChange == null)
             {
@@ -563,12 +562,12 @@ namespace DraleVan
                 // fail on the first member access below.
                 HandleFatalError(StringLookup.DecodeString(948923704) + NewLocation.ToString() + StringLookup.DecodeString(948924222));
             }
-            LocationEffect firstVisitEffect;
-            LocationEffect otherEffect;
+            Trigger firstVisitEffect;
+            Trigger otherEffect;
             //Run the location's effect on the first visit
             if ((tempLocationChange.SouthLink != 0) && (!tempLocationChange.BeenAt))
             {
-                firstVisitEffect = _gameData.Npcs[tempLocationChange.SouthLink];
+                _gameData.Npcs.TryGetValue(tempLocationChange.SouthLink, out firstVisitEffect);
                 if (firstVisitEffect == null)
                 {
                     HandleFatalError(StringLookup.DecodeString(948923881) + tempLocationChange.SouthLink.ToString() + StringLookup.DecodeString(948924222));
@@ -578,7 +577,7 @@ namespace DraleVan
             //Otherwise run the location's other effect where one is set
             else if (tempLocationChange.WestLink != 0)
             {
-                otherEffect = _gameData.Npcs[tempLocationChange.WestLink];
+                _gameData.Npcs.TryGetValue(tempLocationChange.WestLink, out otherEffect);
                 if (otherEffect == null)
                 {
                     HandleFatalError(StringLookup.DecodeString(948923865) + tempLocationChange.WestLink.ToString() + StringLookup.DecodeString(948924222));
@@ -591,7 +590,7 @@ namespace DraleVan
             _gameData.CurrentLocation = NewLocation;
 
             //Move the items along when both locations are flagged for it
-            Location fromLocationChange = _gameData.Locations[_gameData.SavedLocation];
+            _gameData.Locations.TryGetValue(_gameData.SavedLocation, out Location fromLocationChange);
             // Only when both the old and the new location are flagged IsDark do the non-fixed
             // items in the old location move with the player. For example, moving from dark 12 to
             // dark 13 takes every item at 12 to 13.
@@ -607,7 +606,7 @@ namespace DraleVan
             }
 
             //Set the walkthrough has been achieved to true if the player has been there
-            foreach (WalkthroughItem w in _gameData.WalkthroughList)
+            foreach (WalkthroughItem w in _gameData.WalkthroughList.Values)
             {
                 // Walkthrough type 0 marks a step reached by visiting location number; other types
                 // are not touched here.
@@ -907,19 +906,18 @@ namespace DraleVan
                 {
                     _commandProcessor.ForceExamine();
                     string returnString = String.Empty;
-                    // returnString is reassigned, not appended, for each matching door, so only
-                    // the last door touching this location is shown.
+                    // Each door touching this location is added to the list.
                     foreach (Door door in _gameData.Doors.Values)
                     {
                         if (door.GetPrimaryLocation() == _gameData.CurrentLocation)
                         {
-                            returnString = StringLookup.DecodeString(948923469) + door.GetID().ToString();
+                            returnString = returnString + StringLookup.DecodeString(948923469) + door.GetID().ToString();
                             returnString = returnString + StringLookup.DecodeString(948923481) + _gameData.GetValidDirectionString(door.GetPrimaryDirection());
                             returnString = returnString + StringLookup.DecodeString(948923447) + _gameData.GetDoorStateString(door.GetState());
                         }
                         else if (door.GetSecondaryLocation() == _gameData.CurrentLocation)
                         {
-                            returnString = StringLookup.DecodeString(948923469) + door.GetID().ToString();
+                            returnString = returnString + StringLookup.DecodeString(948923469) + door.GetID().ToString();
                             returnString = returnString + StringLookup.DecodeString(948923402) + _gameData.GetValidDirectionString(door.GetSecondaryDirection());
                             returnString = returnString + StringLookup.DecodeString(948923447) + _gameData.GetDoorStateString(door.GetState());
                         }
@@ -942,7 +940,7 @@ namespace DraleVan
                         if (IsNumeric)
                         {
                             tempID = UInt16.Parse(stringArray[1]);
-                            Location TempLocation = _gameData.Locations[tempID];
+                            _gameData.Locations.TryGetValue(tempID, out Location TempLocation);
                             // ChangeLocation runs before CancelCommand, so the command line is
                             // cleared after the move's own display.
                             if (TempLocation != null)
@@ -962,7 +960,7 @@ namespace DraleVan
                             // Item id 0 is skipped before the lookup.
                             if (tempID != 0)
                             {
-                                NonFixedItem Item = _gameData.NonFixedItems[tempID];
+                                _gameData.NonFixedItems.TryGetValue(tempID, out NonFixedItem Item);
                                 if (Item != null)
                                 {
                                     String returnItemString = StringLookup.DecodeString(948923590) + Item.GetName() + StringLookup.DecodeString(948923608) + Item.GetLocation().ToString();

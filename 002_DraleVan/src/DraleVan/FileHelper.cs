@@ -17,29 +17,31 @@ namespace DraleVan
         {}
 
        /// <summary>
-       /// File existence check.  This implementation always reports the file as not found.
+       /// File existence check.
        /// </summary>
        /// <param name="FileName">Full filename of file.</param>
-       /// <returns>Always returns False.</returns>
+       /// <returns>True if the file exists.</returns>
         public bool DoesFileExists(string FileName)
         {
-            bool fileFound = false;
+            bool fileFound = File.Exists(FileName);
             return fileFound;
         }
 
         /// <summary>
-        /// Deletes the last automatically saved text block data.  This implementation does nothing.
+        /// Deletes the last automatically saved text block data.
         /// </summary>
         public void DeleteAutoSaved()
         {
+            File.Delete(Constants.TEXTAUTOSAVEFILENAME);
         }
 
         /// <summary>
-        /// Saves the current text blocks.  This implementation does nothing.
+        /// Saves the current text blocks to the autosave file.
         /// </summary>
         /// <param name="CurrentTextBlocks">Current text blocks list</param>
         public void SaveCurrentTextBlocks(List<TextBlockItem> CurrentTextBlocks) 
         {
+            SetFileByBytes(GetTextBlocksByteArray(CurrentTextBlocks), Constants.TEXTAUTOSAVEFILENAME);
         }
 
         /// <summary>
@@ -48,7 +50,7 @@ namespace DraleVan
         /// <returns>List of text blocks; with no saved data available this is empty.</returns>
         public List<TextBlockItem> GetSavedTextBlocks()
         {
-            byte[] SavedBytes = new byte[0];
+            byte[] SavedBytes = GetFileBytes(Constants.TEXTAUTOSAVEFILENAME);
             return LoadTextBlocksFromByteArray(SavedBytes);
         }
 
@@ -65,8 +67,7 @@ namespace DraleVan
                 try
                 {
                     int Offset = 0;
-                    // An empty array throws here and falls to the catch, which is how
-                    // GetSavedTextBlocks ends up with an empty list.
+                    // An empty array throws here and falls to the catch, giving an empty list.
                     byte ListCount = Bytes[Offset];
                     Offset++;
 
@@ -207,7 +208,7 @@ namespace DraleVan
         {
             // The source name is a fixed prefix with the language code appended directly, with no
             // separator added, so the caller's code has to arrive in the form the files use.
-            string SaveFilename = ResourceStrings.DecodeString(948923576) + LanguageExtension;
+            string SaveFilename = StringLookup.DecodeString(948923576) + LanguageExtension;
             return SaveFilename;
         }
 
@@ -241,7 +242,7 @@ namespace DraleVan
             Dictionary<ushort, string> ResponseDictionary = new Dictionary<ushort, string> ();
 
             //Responses file location
-            string ResponsesFilename = ResourceStrings.DecodeString(948923525);
+            string ResponsesFilename = StringLookup.DecodeString(948923525);
 
             if (System.IO.File.Exists(ResponsesFilename) == true)
             {
@@ -278,7 +279,7 @@ namespace DraleVan
             bool DidFileCreationSucceed = false;
             
             //set the save filename.            
-            string SaveFilename = ResourceStrings.DecodeString(948923525);
+            string SaveFilename = StringLookup.DecodeString(948923525);
             if (System.IO.File.Exists(SaveFilename) == true)
             {
                 //If the file exists already, set return true to begin.
@@ -297,7 +298,7 @@ namespace DraleVan
 
                 //Get the resource source filename for this file
                 
-                string ResponsesResourceName = ResourceStrings.DecodeString(948923576) + LanguageExtension;
+                string ResponsesResourceName = StringLookup.DecodeString(948923576) + LanguageExtension;
                 
                 //get the contents of the local resources file as a byte array.
                 byte[] SourceBytes = ResourceToByteArray(ResponsesResourceName);
@@ -305,10 +306,9 @@ namespace DraleVan
                 {
                     try
                     {
-                        // Success for a file that did not exist before depends only on this copy,
-                        // yet the flag is never set to true here, so a fresh creation still
-                        // returns false.
+                        // Success for a file that did not exist before depends only on this copy.
                         System.IO.File.Copy(ResponsesResourceName, SaveFilename);
+                        DidFileCreationSucceed = true;
                     }
                     catch
                     {

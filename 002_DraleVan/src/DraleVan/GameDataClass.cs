@@ -29,9 +29,9 @@ namespace DraleVan
 		internal Dictionary<ushort, NonFixedItem> NonFixedItems;
 		internal Dictionary<ushort, Location> Locations;
 		internal Dictionary<ushort, Door> Doors;
-		internal Dictionary<ushort, LocationEffect> Npcs;
-		internal Dictionary<ushort, Script> Scripts;
-        internal Dictionary<ushort, Cutscene> Cutscenes;
+		internal Dictionary<ushort, Trigger> Npcs;
+		internal Dictionary<ushort, ExchangeGroup> Scripts;
+        internal Dictionary<ushort, Hint> Cutscenes;
 		internal Dictionary<ushort, string> Responses;
 		internal Dictionary<ushort, string> DefaultResponses;
 		public Dictionary<ushort,UserHelp.WalkthroughItem> WalkthroughList;
@@ -47,9 +47,9 @@ namespace DraleVan
 			NonFixedItems = new Dictionary<ushort, NonFixedItem>();
 			Locations = new Dictionary<ushort, Location>();
 			Doors = new Dictionary<ushort, Door>();
-			Npcs = new Dictionary<ushort, LocationEffect>();
-			Scripts = new Dictionary<ushort, Script>();
-            Cutscenes = new Dictionary<ushort, Cutscene>();
+			Npcs = new Dictionary<ushort, Trigger>();
+			Scripts = new Dictionary<ushort, ExchangeGroup>();
+            Cutscenes = new Dictionary<ushort, Hint>();
 			Responses = new Dictionary<ushort, string>();
 			DefaultResponses = new Dictionary<ushort, string>();
 			WalkthroughList = new Dictionary<ushort,UserHelp.WalkthroughItem>();
@@ -64,7 +64,7 @@ namespace DraleVan
 			List<ushort> locations = new List<ushort> ();
 
 			foreach (Location l in Locations.Values) {
-				if(l.Visited)
+				if(l.BeenAt)
 				{
 					locations.Add(l.Id);
 				}
@@ -1166,9 +1166,11 @@ namespace DraleVan
             do
             {
                 s = GetValidDirectionString((ValidDirections)i);
-                // Unlike the command version, the terminating STRINGREPLACE entry is added to the
-                // list as its last element.
-                valueList.Add(s);
+                // Like the command version, the terminating STRINGREPLACE entry is left out.
+                if (s.Equals(Constants.STRINGREPLACE) == false)
+                {
+                    valueList.Add(s);
+                }
 
                 i++;
 

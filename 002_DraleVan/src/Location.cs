@@ -3,9 +3,9 @@ using DraleVan;
 
 //--- Classes ---
 
-internal sealed class LocationData
+internal sealed class Location
 {
-  //--- LocationData variables ------------------------------------------
+  //--- Location variables ----------------------------------------------
   public UInt16 Id;
   /// <summary>
   /// The constructor sets nothing, so every link, id and coordinate starts at zero and every flag
@@ -31,12 +31,24 @@ internal sealed class LocationData
   public string Description;
   public MapCoordinate Coordinate;
   public UInt16 Category;
+  /// <summary>
+  /// The location each way leads to; 0 is no exit.
+  /// </summary>
+  public UInt16 NorthExit;
+  public UInt16 SouthExit;
+  public UInt16 EastExit;
+  public UInt16 WestExit;
+  public UInt16 UpExit;
+  public UInt16 DownExit;
+  public bool IsVehicle;
+  public bool CanBeExited;
+  public string Name;
 
 
-  //--------------------------
-  //--- LocationData.Create ---
-  //--------------------------
-  public LocationData()
+  //----------------------
+  //--- Location.Create ---
+  //----------------------
+  public Location()
   {
   }
 };

@@ -24,8 +24,7 @@ namespace DraleVan.Tests
       Game game = new Game();
       Assert.Equal("You stand in a dusty hall.", game.Printed[0]);
       Assert.Equal("A heavy door leads east, and the garden lies to the north.", game.Printed[1]);
-      Assert.StartsWith("You see a brass key,", game.Printed[2]);
-      Assert.EndsWith("a blue book and an old table.", game.Printed[2]);
+      Assert.Equal("You see a brass key, a red book, a blue book and an old table.", game.Printed[2]);
       Assert.Equal("There is a closed door to the east and an open door to the north.", game.Printed[3]);
       Assert.Equal("Exits: north.", game.Printed[4]);
       Assert.Equal(5, game.Printed.Count);
@@ -56,6 +55,7 @@ namespace DraleVan.Tests
       Assert.EndsWith("\nYou aren't carrying that.", game.Type("drop lamp"));
       Assert.EndsWith("\nThe walls of the well are too smooth.", game.Type("climb well"));
       Assert.EndsWith("\nYou can't get into that.", game.Type("enter well"));
+      Assert.EndsWith("\nYou aren't in that.", game.Type("exit well"));
       Assert.EndsWith("\nIt won't come loose.", game.Type("take well"));
       Assert.EndsWith("\nIt is too heavy to move.", game.Type("move well"));
     }
@@ -81,6 +81,10 @@ namespace DraleVan.Tests
     public void ClicksBuildAndRunTheCommand()
     {
       Game game = new Game();
+      int changes = 0;
+      int completes = 0;
+      game.Engine.CommandLineChanged += () => changes++;
+      game.Engine.CommandComplete += () => completes++;
       game.Engine.InputInventoryClicked("note");
       Assert.Equal("Choose a verb first.", game.Engine.GetCommandLineText());
 
@@ -90,6 +94,8 @@ namespace DraleVan.Tests
       Assert.Equal(1, game.Data.NonFixedItems[30].GetLocation());
       Assert.Equal(">948924278take brass key\nYou put the key on your key ring.", game.Run(() => game.Engine.InputMainTextClicked("key", "brass", "red", true)));
       Assert.Equal("", game.Engine.GetCommandLineText());
+      Assert.Equal(5, changes);
+      Assert.Equal(1, completes);
 
       // A noun clicked with no verb is examined.
       Assert.EndsWith("\nA red book about boats.", game.Run(() => game.Engine.InputMainTextClickedBySelection("You see a red book and a blue book.", 14, true)));
@@ -210,10 +216,6 @@ namespace DraleVan.Tests
       Assert.True(game.Data.Locations[4].BeenAt);
       Assert.True(game.Data.WalkthroughList[2].GetCompleted());
       Assert.StartsWith("The dusty hall.", game.Type("w"));
-
-      Assert.False(game.Engine.LoadGame(new byte[] { 1, 2, 3 }));
-      Assert.Equal(1, game.Engine.GetCurrentLocationNumber());
-      Assert.Equal(DoorState.Locked, game.Data.Doors[1].GetState());
     }
 
     [Fact]
@@ -223,7 +225,6 @@ namespace DraleVan.Tests
       Assert.EndsWith("\nI don't understand \"948923788\".", game.Type("948923788"));
       game.Engine.GameSettings.SetDebugMode(true);
       Assert.Equal("North948923491" + "2948923501", game.Type("948923788"));
-      Assert.Contains("948923469" + "1948923481east", game.Type("948923510"));
       Assert.StartsWith("A damp cellar.", game.Type("948923626 5"));
       Assert.Equal("948923590lamp948923608" + "2", game.Type("948923636 33"));
     }

@@ -436,7 +436,7 @@ namespace DraleVan
                     // A".
                     if (i < doorList.Count - 1 && i > 0)
                     {
-                        s += ", ";
+                        s += ",";
                     }
                     if (i == doorList.Count - 1 && i > 0)
                     {
@@ -478,7 +478,7 @@ namespace DraleVan
                 {
                     if (i < exitsArray.Count - 1 && i > 0)
                     {
-                        s += ", ";
+                        s += ",";
                     }
                     if (i == exitsArray.Count - 1 && i > 0)
                     {
@@ -1014,7 +1014,7 @@ namespace DraleVan
 
                 if (i < vItemArray.Count - 1 && i > 0)
                 {
-                    returnString += ", ";
+                    returnString += ",";
                 }
                 if (i == vItemArray.Count - 1 && i > 0)
                 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DraleVan;
-using DraleVan.UserHelp;
 
 //--- Classes -------------------------------------------------------
 internal sealed class CommandProcessor
@@ -286,13 +285,7 @@ internal sealed class CommandProcessor
       }
       // A key goes on the key ring.
       carriable.SetLocation((UInt16)(carriable.GetIsAKey() ? SpecialLocation.KeyRing : SpecialLocation.Inventory));
-      foreach (WalkthroughItem step in gameData.WalkthroughList.Values)
-      {
-        if ((step.walkthroughType == WalkthroughType.TakeItem) && (step.number == carriable.GetID()))
-        {
-          step.completed = true;
-        }
-      }
+      gameData.CompleteWalkthroughSteps(WalkthroughType.TakeItem, carriable.GetID());
       response = carriable.GetIsAKey() ? Word(DefaultResponseKeys.KeyTakeResponse) : null;
     }
     if ((carriable != null) && (inVerb == ValidCommands.Drop))

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DraleVan;
-using DraleVan.UserHelp;
 
 //--- Classes ---
 
@@ -88,13 +87,7 @@ internal sealed class Trigger
       }
     }
     Triggered = true;
-    foreach (WalkthroughItem step in inGameData.WalkthroughList.Values)
-    {
-      if ((step.walkthroughType == WalkthroughType.PerformSpecial) && (step.number == Id))
-      {
-        step.completed = true;
-      }
-    }
+    inGameData.CompleteWalkthroughSteps(WalkthroughType.PerformSpecial, Id);
   }
 
 

@@ -606,15 +606,7 @@ namespace DraleVan
             }
 
             //Set the walkthrough has been achieved to true if the player has been there
-            foreach (WalkthroughItem w in _gameData.WalkthroughList.Values)
-            {
-                // Walkthrough type 0 marks a step reached by visiting location number; other types
-                // are not touched here.
-                if ((w.walkthroughType == 0) && (w.number == _gameData.CurrentLocation))
-                {
-                    w.completed = true;
-                }
-            }
+            _gameData.CompleteWalkthroughSteps(WalkthroughType.GoToLocation, _gameData.CurrentLocation);
 
             //Check for the end of game location and notify the client
             if (_gameData.CurrentLocation == _gameData.Score)

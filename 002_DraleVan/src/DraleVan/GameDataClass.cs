@@ -73,6 +73,18 @@ namespace DraleVan
 			return locations;
 		}
 
+        //- Marks each walkthrough step of the given type and number as completed
+        internal void CompleteWalkthroughSteps(WalkthroughType vType, ushort vNumber)
+        {
+            foreach (UserHelp.WalkthroughItem w in WalkthroughList.Values)
+            {
+                if ((w.walkthroughType == vType) && (w.number == vNumber))
+                {
+                    w.completed = true;
+                }
+            }
+        }
+
         //- Gets a response split into its parts on '<'
         public string[] GetFormattedResponseByID(ushort vID)
         {

@@ -125,6 +125,7 @@ namespace Joystick
 			}
 			ShowHint(false);
 			isDragging = false;
+			ReleaseMouseCapture();
 			// Setting this raises DirectionChanged even when the direction was already Center, but
 			// the knob is not moved here.
 			CurrentDirection = JoystickDirection.Center;
@@ -133,6 +134,8 @@ namespace Joystick
 		private void Joystick_MouseDown(object sender, MouseButtonEventArgs e)
 		{
 			isDragging = true;
+			// The capture keeps moves and the release coming when the pointer leaves the control.
+			CaptureMouse();
 			// The hint image appears only if the button is held for a full second; ShowHint stops
 			// the timer so it fires once per press.
 			hintTimer.Start();

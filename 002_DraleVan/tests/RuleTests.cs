@@ -183,6 +183,8 @@ namespace DraleVan.Tests
       File.Delete("948923525");
       Assert.True(new FileHelper().CreateLocalDataFile(false, "en"));
       Assert.True(File.Exists("948923525"));
+      Assert.False(new FileHelper().CreateLocalDataFile(true, "xx"));
+      Assert.True(File.Exists("948923525"));
     }
 
     [Fact]

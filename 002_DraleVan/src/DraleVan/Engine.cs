@@ -920,8 +920,8 @@ namespace DraleVan
                 }
                 // Perform all other functions
                 String[] stringArray = Input.Split(' ');
-                // Two-word commands are checked here. Numeric tokens are parsed as UInt16, so an
-                // integer outside 0..65535 would throw here.
+                // Two-word commands are checked here. Numeric tokens are parsed as UInt16 only after
+                // IsInteger has accepted them, so an integer outside 0..65535 is not parsed.
                 if (stringArray.Length == 2)
                 {
                     UInt16 tempID = 0;

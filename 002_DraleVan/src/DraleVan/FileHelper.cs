@@ -288,20 +288,20 @@ namespace DraleVan
 
             if (System.IO.File.Exists(SaveFilename) == false || ForceOverwrite == true)
             {
-                //if the local responses file currently exists, delete it so we can create a new one.
-                if (System.IO.File.Exists(SaveFilename) == true)
+                //Get the resource source filename for this file
+                
+                string ResponsesResourceName = StringLookup.DecodeString(948923576) + LanguageExtension;
+                
+                //if the local responses file currently exists and its source too, delete it so we can create a new one.
+                if (System.IO.File.Exists(SaveFilename) == true && System.IO.File.Exists(ResponsesResourceName) == true)
                 {
                     // The old file is deleted first because File.Copy without an overwrite flag
                     // throws if the target exists.
                     System.IO.File.Delete(SaveFilename);
                 }
 
-                //Get the resource source filename for this file
-                
-                string ResponsesResourceName = StringLookup.DecodeString(948923576) + LanguageExtension;
-                
-                //get the contents of the local resources file as a byte array.
-                byte[] SourceBytes = ResourceToByteArray(ResponsesResourceName);
+                //get the contents of the local resources file as a byte array, or none when it is missing.
+                byte[] SourceBytes = System.IO.File.Exists(ResponsesResourceName) ? ResourceToByteArray(ResponsesResourceName) : null;
                 if (SourceBytes != null)
                 {
                     try

@@ -481,8 +481,8 @@ namespace DraleVan
             string s = string.Empty;
             if (exitsArray.Count == 0)
             {
-                // No open exits gives the none word, with no leading space, unlike the list case.
-                response = response.Replace("[EXITLIST]", GetDefaultResponse(DefaultResponseKeys.SingleWordNone));
+                // No open exits gives the none word, with a leading space as in the list case.
+                response = response.Replace("[EXITLIST]", " " + GetDefaultResponse(DefaultResponseKeys.SingleWordNone));
             }
             else
             {

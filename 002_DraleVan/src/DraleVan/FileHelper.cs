@@ -292,16 +292,17 @@ namespace DraleVan
                 
                 string ResponsesResourceName = StringLookup.DecodeString(948923576) + LanguageExtension;
                 
-                //if the local responses file currently exists and its source too, delete it so we can create a new one.
-                if (System.IO.File.Exists(SaveFilename) == true && System.IO.File.Exists(ResponsesResourceName) == true)
+                //get the contents of the local resources file as a byte array, or null when it can't be read.
+                byte[] SourceBytes = GetFileBytes(ResponsesResourceName);
+
+                //if the local responses file currently exists and its source was read, delete it so we can create a new one.
+                if (System.IO.File.Exists(SaveFilename) == true && SourceBytes != null)
                 {
                     // The old file is deleted first because File.Copy without an overwrite flag
                     // throws if the target exists.
                     System.IO.File.Delete(SaveFilename);
                 }
 
-                //get the contents of the local resources file as a byte array, or none when it is missing.
-                byte[] SourceBytes = System.IO.File.Exists(ResponsesResourceName) ? ResourceToByteArray(ResponsesResourceName) : null;
                 if (SourceBytes != null)
                 {
                     try

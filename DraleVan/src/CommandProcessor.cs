@@ -205,9 +205,9 @@ internal sealed class CommandProcessor
   public void GetAHint()
   {
     ForceExamine();
-    foreach (UInt16 id in gameData.Cutscenes.Keys.OrderBy(id => id))
+    foreach (UInt16 id in gameData.Hints.Keys.OrderBy(id => id))
     {
-      if (gameData.Cutscenes[id].IsSatisfied(gameData))
+      if (gameData.Hints[id].IsSatisfied(gameData))
       {
         Output(gameData.Responses[id]);
         return;
@@ -311,7 +311,7 @@ internal sealed class CommandProcessor
     }
     if (inItem.GetSpecialToPerform().TryGetValue(inVerb, out number) && (number != 0))
     {
-      gameData.Npcs[number].Execute(gameData);
+      gameData.Specials[number].Execute(gameData);
     }
     return response;
   }

@@ -14,17 +14,17 @@ internal sealed partial class GameState
   //----------------------------
   private void Initialize()
   {
-    Name = String.Empty;
-    Strings = new Dictionary<UInt16, string>();
+    Title = String.Empty;
+    Responses = new Dictionary<UInt16, string>();
     Labels = new List<IndexedText>();
     Choices = new List<IndexedText>();
     Locations = new Dictionary<UInt16, Location>();
     FixedItems = new Dictionary<UInt16, FixedItem>();
     NonFixedItems = new Dictionary<UInt16, NonFixedItem>();
     Doors = new Dictionary<UInt16, Door>();
-    SpecialFlags = new Dictionary<UInt16, Trigger>();
+    Specials = new Dictionary<UInt16, Trigger>();
     ItemStates = new Dictionary<UInt16, ExchangeGroup>();
-    Notes = new Dictionary<UInt16, string>();
+    DefaultResponses = new Dictionary<UInt16, string>();
     Hints = new Dictionary<UInt16, Hint>();
     Walkthrough = new Dictionary<UInt16, WalkthroughItem>();
   }
@@ -43,7 +43,7 @@ internal sealed partial class GameState
   {
     foreach (string[] record in ReadRecords(new ByteCursor(inLocalData)))
     {
-      Notes.Add(UInt16.Parse(record[0]), record[1]);
+      DefaultResponses.Add(UInt16.Parse(record[0]), record[1]);
     }
     if (inCreateWorkingData)
     {
@@ -60,21 +60,21 @@ internal sealed partial class GameState
       switch (f[0])
       {
         case "START":
-          CurrentMapId = N(f[1]);
+          StartingLocation = N(f[1]);
           break;
         case "END":
-          StartMapId = N(f[1]);
+          EndLocation = N(f[1]);
           break;
         case "TITLE":
-          Name = f[1];
+          Title = f[1];
           break;
         case "LOCATION":
           Location location = new Location();
           location.Id = N(f[1]);
-          location.NorthLink = N(f[2]);
-          location.EastLink = N(f[3]);
-          location.SouthLink = N(f[4]);
-          location.WestLink = N(f[5]);
+          location.LongTextId = N(f[2]);
+          location.ShortTextId = N(f[3]);
+          location.FirstVisitSpecialId = N(f[4]);
+          location.OtherVisitSpecialId = N(f[5]);
           location.NorthExit = N(f[6]);
           location.SouthExit = N(f[7]);
           location.EastExit = N(f[8]);
@@ -101,7 +101,7 @@ internal sealed partial class GameState
           Doors.Add(N(f[1]), new Door(N(f[1]), N(f[2]), N(f[3]), Parse<ValidDirections>(f[4]), Parse<ValidDirections>(f[5]), Parse<DoorState>(f[6]), f[7] == "1", f[8] == "1", N(f[9]), N(f[10])));
           break;
         case "SPECIAL":
-          SpecialFlags.Add(N(f[1]), new Trigger(N(f[1]), f[2].Split(';').Select(CreateSpecial).ToList()));
+          Specials.Add(N(f[1]), new Trigger(N(f[1]), f[2].Split(';').Select(CreateSpecial).ToList()));
           break;
         case "HINT":
           Hints.Add(N(f[1]), new Hint(N(f[1]), CreateCondition(f[2]), Parse<HintJoiner>(f[3]), CreateCondition(f[4]), 0));
@@ -143,7 +143,7 @@ internal sealed partial class GameState
       }
       lineStart = lineEnd + 1;
     }
-    Strings = fileHelper.LoadAllResponsesFromFile(mappings);
+    Responses = fileHelper.LoadAllResponsesFromFile(mappings);
   }
 
 

@@ -8,8 +8,8 @@ using DraleVan.UserHelp;
 internal sealed partial class GameState
 {
   //--- GameState variables -----------------------------------------
-  public string Name;
-  public Dictionary<UInt16, string> Strings;
+  public string Title;
+  public Dictionary<UInt16, string> Responses;
 
   public List<IndexedText> Labels;
   public List<IndexedText> Choices;
@@ -18,16 +18,16 @@ internal sealed partial class GameState
   /// </summary>
   public byte Mode;
   
-  public UInt16 CurrentMapId;
-  public UInt16 StartMapId;
+  public UInt16 StartingLocation;
+  public UInt16 EndLocation;
   
   public Dictionary<UInt16, Location> Locations;
   public Dictionary<UInt16, FixedItem> FixedItems;
   public Dictionary<UInt16, NonFixedItem> NonFixedItems;
   public Dictionary<UInt16, Door> Doors;
-  public Dictionary<UInt16, Trigger> SpecialFlags;
+  public Dictionary<UInt16, Trigger> Specials;
   public Dictionary<UInt16, ExchangeGroup> ItemStates;
-  public Dictionary<UInt16, string> Notes;
+  public Dictionary<UInt16, string> DefaultResponses;
   
   public Dictionary<UInt16, Hint> Hints;
   public Dictionary<UInt16, WalkthroughItem> Walkthrough;

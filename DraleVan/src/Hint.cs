@@ -56,7 +56,7 @@ internal sealed class Hint
       case HintItemType.IsSpecialDone:
       {
         HintItemIsSpecialDone condition = (HintItemIsSpecialDone)GetHint();
-        inGameData.Npcs.TryGetValue(condition.GetSpecialID(), out Trigger trigger);
+        inGameData.Specials.TryGetValue(condition.GetSpecialID(), out Trigger trigger);
         firstMet = trigger != null && trigger.Triggered == condition.GetSpecialDone();
         break;
       }
@@ -101,7 +101,7 @@ internal sealed class Hint
         case HintItemType.IsSpecialDone:
         {
           HintItemIsSpecialDone condition = (HintItemIsSpecialDone)GetNextHint();
-          inGameData.Npcs.TryGetValue(condition.GetSpecialID(), out Trigger trigger);
+          inGameData.Specials.TryGetValue(condition.GetSpecialID(), out Trigger trigger);
           secondMet = trigger != null && trigger.Triggered == condition.GetSpecialDone();
           break;
         }

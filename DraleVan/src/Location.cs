@@ -11,10 +11,10 @@ internal sealed class Location
   /// The constructor sets nothing, so every link, id and coordinate starts at zero and every flag
   /// starts at false.
   /// </summary>
-  public UInt16 NorthLink;
-  public UInt16 EastLink;
-  public UInt16 SouthLink;
-  public UInt16 WestLink;
+  public UInt16 LongTextId;
+  public UInt16 ShortTextId;
+  public UInt16 FirstVisitSpecialId;
+  public UInt16 OtherVisitSpecialId;
   public bool BeenAt;
   public UInt16 RequiredItemId;
   public UInt16 LockedBy;

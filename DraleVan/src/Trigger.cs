@@ -5,8 +5,8 @@ using DraleVan;
 //--- Classes ---
 
 /// <summary>
-/// A special: the Specials.cs objects it performs, in order, each time it runs. Engine names it a
-/// LocationEffect where a location's visit runs it.
+/// A special: the Specials.cs objects it performs, in order, each time it runs, also where a
+/// location's visit runs it.
 /// </summary>
 internal sealed class Trigger
 {
@@ -82,7 +82,7 @@ internal sealed class Trigger
           break;
         }
         case SpecialType.ContinueAnotherSpecial:
-          inGameData.Npcs[((ContinueAnotherSpecialSpecial)special).GetSpecialId()].Execute(inGameData);
+          inGameData.Specials[((ContinueAnotherSpecialSpecial)special).GetSpecialId()].Execute(inGameData);
           break;
       }
     }

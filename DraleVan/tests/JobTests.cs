@@ -143,7 +143,7 @@ namespace DraleVan.Tests
       Assert.StartsWith("A narrow tunnel", game.Type("d"));
       game.Type("move rubble");
       Assert.Contains("Exits: west and up.", game.Run(game.Engine.LookAround));
-      Assert.False(game.Data.Npcs[3].Triggered);
+      Assert.False(game.Data.Specials[3].Triggered);
     }
 
     [Fact]
@@ -210,7 +210,7 @@ namespace DraleVan.Tests
       Assert.Equal(5, game.Engine.GetCurrentLocationNumber());
       Assert.Equal(new[] { "lamp", "note" }, game.Engine.GetInventoryStrings());
       Assert.Equal(DoorState.Open, game.Data.Doors[1].GetState());
-      Assert.True(game.Data.Npcs[2].Triggered);
+      Assert.True(game.Data.Specials[2].Triggered);
       Assert.Equal(6, game.Data.Locations[1].DownExit);
       Assert.Equal(new ushort[] { 1 }, game.Data.FixedItems[22].GetLocations());
       Assert.True(game.Data.Locations[4].BeenAt);

@@ -342,29 +342,28 @@ namespace DraleVan
             // current game data is left untouched. CreateSaveData is never read.
             if (CreateWorkingData)
             {
-                _gameData.DefaultResponses = gameDataLoader.Notes;
+                _gameData.DefaultResponses = gameDataLoader.DefaultResponses;
             }
             else
             {
                 // everything else
-                _gameData.StartingLocation = gameDataLoader.CurrentMapId;
-                // Score is assigned StartMapId, and ChangeLocation treats reaching Score as the
-                // end of the game.
-                _gameData.Score = gameDataLoader.StartMapId;
-                _gameData.Title = gameDataLoader.Name;
+                _gameData.StartingLocation = gameDataLoader.StartingLocation;
+                // ChangeLocation treats reaching EndLocation as the end of the game.
+                _gameData.EndLocation = gameDataLoader.EndLocation;
+                _gameData.Title = gameDataLoader.Title;
                 _gameData.Locations = gameDataLoader.Locations;
                 _gameData.FixedItems = gameDataLoader.FixedItems;
                 _gameData.NonFixedItems = gameDataLoader.NonFixedItems;
                 _gameData.Doors = gameDataLoader.Doors;
-                _gameData.Npcs = gameDataLoader.SpecialFlags;
+                _gameData.Specials = gameDataLoader.Specials;
                 _gameData.Scripts = gameDataLoader.ItemStates;
-                _gameData.Cutscenes = gameDataLoader.Hints;
-                _gameData.Responses = gameDataLoader.Strings;
+                _gameData.Hints = gameDataLoader.Hints;
+                _gameData.Responses = gameDataLoader.Responses;
                 // CurrentLocation and SavedLocation both start at the same map, so the
                 // previous-location coordinate is the start point until the player first moves.
-                _gameData.CurrentLocation = gameDataLoader.CurrentMapId;
-                _gameData.SavedLocation = gameDataLoader.CurrentMapId;
-                _gameData.DefaultResponses = gameDataLoader.Notes;
+                _gameData.CurrentLocation = gameDataLoader.StartingLocation;
+                _gameData.SavedLocation = gameDataLoader.StartingLocation;
+                _gameData.DefaultResponses = gameDataLoader.DefaultResponses;
                 _gameData.WalkthroughList = gameDataLoader.Walkthrough;
             }
             // No longer used
@@ -565,22 +564,22 @@ namespace DraleVan
             Trigger firstVisitEffect;
             Trigger otherEffect;
             //Run the location's effect on the first visit
-            if ((tempLocationChange.SouthLink != 0) && (!tempLocationChange.BeenAt))
+            if ((tempLocationChange.FirstVisitSpecialId != 0) && (!tempLocationChange.BeenAt))
             {
-                _gameData.Npcs.TryGetValue(tempLocationChange.SouthLink, out firstVisitEffect);
+                _gameData.Specials.TryGetValue(tempLocationChange.FirstVisitSpecialId, out firstVisitEffect);
                 if (firstVisitEffect == null)
                 {
-                    HandleFatalError(StringLookup.DecodeString(948923881) + tempLocationChange.SouthLink.ToString() + StringLookup.DecodeString(948924222));
+                    HandleFatalError(StringLookup.DecodeString(948923881) + tempLocationChange.FirstVisitSpecialId.ToString() + StringLookup.DecodeString(948924222));
                 }
                 firstVisitEffect.Execute(_gameData);
             }
             //Otherwise run the location's other effect where one is set
-            else if (tempLocationChange.WestLink != 0)
+            else if (tempLocationChange.OtherVisitSpecialId != 0)
             {
-                _gameData.Npcs.TryGetValue(tempLocationChange.WestLink, out otherEffect);
+                _gameData.Specials.TryGetValue(tempLocationChange.OtherVisitSpecialId, out otherEffect);
                 if (otherEffect == null)
                 {
-                    HandleFatalError(StringLookup.DecodeString(948923865) + tempLocationChange.WestLink.ToString() + StringLookup.DecodeString(948924222));
+                    HandleFatalError(StringLookup.DecodeString(948923865) + tempLocationChange.OtherVisitSpecialId.ToString() + StringLookup.DecodeString(948924222));
                 }
                 otherEffect.Execute(_gameData);
             }
@@ -609,7 +608,7 @@ namespace DraleVan
             _gameData.CompleteWalkthroughSteps(WalkthroughType.GoToLocation, _gameData.CurrentLocation);
 
             //Check for the end of game location and notify the client
-            if (_gameData.CurrentLocation == _gameData.Score)
+            if (_gameData.CurrentLocation == _gameData.EndLocation)
             {
                 HandleEndOfGameReached();
             }
@@ -791,19 +790,19 @@ namespace DraleVan
         {
             String[] returnArray;
             Location TempLocation = _gameData.Locations[_gameData.CurrentLocation];
-            // The long story text comes from NorthLink and the short text from EastLink. Forcing
+            // The long story text comes from LongTextId and the short text from ShortTextId. Forcing
             // the long text still marks the location as visited.
             if(!TempLocation.BeenAt || ForceLongStory)
             {
                 _IsNewLocation = true;
-                returnArray = _gameData.GetFormattedResponseByID(TempLocation.NorthLink);
+                returnArray = _gameData.GetFormattedResponseByID(TempLocation.LongTextId);
                 // Set after the text is fetched, so the next visit shows the short text.
                 TempLocation.BeenAt = true;
             }
             else
             {
                 _IsNewLocation = false;
-                returnArray = _gameData.GetFormattedResponseByID(TempLocation.EastLink);
+                returnArray = _gameData.GetFormattedResponseByID(TempLocation.ShortTextId);
             }
             return returnArray;
         }

@@ -19,7 +19,7 @@ namespace DraleVan
 		internal ushort CurrentLocation;
 		internal ushort SavedLocation;
 		internal ushort StartingLocation;
-		internal ushort Score;
+		internal ushort EndLocation;
 		internal string Title;
 		/// <summary>
 		/// Fixed items can be hidden and are filtered by GetIsHidden; non-fixed items have no
@@ -29,9 +29,9 @@ namespace DraleVan
 		internal Dictionary<ushort, NonFixedItem> NonFixedItems;
 		internal Dictionary<ushort, Location> Locations;
 		internal Dictionary<ushort, Door> Doors;
-		internal Dictionary<ushort, Trigger> Npcs;
+		internal Dictionary<ushort, Trigger> Specials;
 		internal Dictionary<ushort, ExchangeGroup> Scripts;
-        internal Dictionary<ushort, Hint> Cutscenes;
+        internal Dictionary<ushort, Hint> Hints;
 		internal Dictionary<ushort, string> Responses;
 		internal Dictionary<ushort, string> DefaultResponses;
 		public Dictionary<ushort,UserHelp.WalkthroughItem> WalkthroughList;
@@ -42,14 +42,14 @@ namespace DraleVan
 			SavedLocation = 1;
 			StartingLocation = 1;
 			Title = string.Empty ;
-			Score = 0;
+			EndLocation = 0;
 			FixedItems = new Dictionary<ushort, FixedItem>();
 			NonFixedItems = new Dictionary<ushort, NonFixedItem>();
 			Locations = new Dictionary<ushort, Location>();
 			Doors = new Dictionary<ushort, Door>();
-			Npcs = new Dictionary<ushort, Trigger>();
+			Specials = new Dictionary<ushort, Trigger>();
 			Scripts = new Dictionary<ushort, ExchangeGroup>();
-            Cutscenes = new Dictionary<ushort, Hint>();
+            Hints = new Dictionary<ushort, Hint>();
 			Responses = new Dictionary<ushort, string>();
 			DefaultResponses = new Dictionary<ushort, string>();
 			WalkthroughList = new Dictionary<ushort,UserHelp.WalkthroughItem>();

@@ -63,8 +63,8 @@ namespace DraleVan
                     writer.Write(door.GetSecondaryLocation());
                 }
 
-                writer.Write(gameData.Npcs.Count);
-                foreach (Trigger trigger in gameData.Npcs.Values)
+                writer.Write(gameData.Specials.Count);
+                foreach (Trigger trigger in gameData.Specials.Values)
                 {
                     writer.Write(trigger.Id);
                     writer.Write(trigger.Triggered);
@@ -135,7 +135,7 @@ namespace DraleVan
 
                     for (int count = reader.ReadInt32(); count > 0; count--)
                     {
-                        gameData.Npcs[reader.ReadUInt16()].Triggered = reader.ReadBoolean();
+                        gameData.Specials[reader.ReadUInt16()].Triggered = reader.ReadBoolean();
                     }
 
                     for (int count = reader.ReadInt32(); count > 0; count--)

@@ -53,7 +53,7 @@ namespace DraleVan
                 // Retries once with the default language. The result of the retry is not checked,
                 // so construction goes on even if both attempts fail.
                 _language = Constants.DEFAULTLANGUAGE;
-                bool secondSuccess = fileHelper.CreateLocalDataFile(false, _language);
+                fileHelper.CreateLocalDataFile(false, _language);
             }
             fileHelper = null;
             //Populate the game data prior to any commands or load game functions
@@ -132,7 +132,7 @@ namespace DraleVan
         private CommandProcessor _commandProcessor;
 
         // The location number where the items carried by the player are kept
-        private const UInt16 InventoryRoom = 9998;
+        private const UInt16 InventoryRoom = (UInt16)SpecialLocation.Inventory;
 
         /*
         * Public Methods

@@ -107,9 +107,9 @@ namespace DraleVan
 
             foreach (NonFixedItem o in NonFixedItems.Values)
             {
-                // Location 9998 is treated as the player's inventory; such items are never at
+                // The inventory location holds what the player carries; such items are never at
                 // CurrentLocation.
-                if (o.GetLocation() == 9998)
+                if (o.GetLocation() == (ushort)SpecialLocation.Inventory)
                 {
                     list.Add(o.GetName());
                 }
